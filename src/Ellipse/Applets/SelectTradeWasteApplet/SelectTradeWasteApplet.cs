@@ -111,10 +111,10 @@ namespace Welririx.Billing
         /// - open the tradewaste selection dialog window
         /// </summary>
         /// <returns> Success or Error </returns>
-        public Result InitView(int p_accountServiceKey, ArrayList p_tradeWasteFieldKeys)
+        public Result InitView(int p_serviceOptionKey, ArrayList p_tradeWasteFieldKeys)
         {
             Result result = Result.Success;
-            this.SaveStateValue(_SVSERVICEOPTIONKEY, p_accountServiceKey);
+            this.SaveStateValue(_SVSERVICEOPTIONKEY, p_serviceOptionKey);
             this.SaveStateValue(_SVACCOUNTTWCOLLECTION, p_tradeWasteFieldKeys);
 
             // Open dialog window
