@@ -323,21 +323,21 @@ namespace Welririx.Billing
         {
             Result result = Result.Success;
 
-            ArrayList objSelectedTradeWasteFields = new ArrayList();
+            ArrayList arrSelectedTradeWasteFieldKeys = new ArrayList();
             //Retrieve Selected Rows
             if (p_tradeWasteType.SelectedRows.Count > 0)
             {
                 foreach (GridState.GridRow objRow in p_tradeWasteType.SelectedRows)
                 {
-                    objSelectedTradeWasteFields.Add(Converter.CastToInt(objRow.Cells["gcTradeWasteFieldKey"].Value));
+                    arrSelectedTradeWasteFieldKeys.Add(Converter.CastToInt(objRow.Cells["gcTradeWasteFieldKey"].Value));
                 }
 
             }
 
-            object[] arrClosingValues = new object[objSelectedTradeWasteFields.Count];
-            for (int i = 0; i < objSelectedTradeWasteFields.Count; i++)
+            object[] arrClosingValues = new object[arrSelectedTradeWasteFieldKeys.Count];
+            for (int i = 0; i < arrSelectedTradeWasteFieldKeys.Count; i++)
             {
-                arrClosingValues[i] = objSelectedTradeWasteFields[i];
+                arrClosingValues[i] = arrSelectedTradeWasteFieldKeys[i];
             }
 
             //Closing Return Values                                                
